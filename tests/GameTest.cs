@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in keeps its state in statics, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from a reset engine with the example's scenes registered, the
+/// prefs in memory, Random seeded and the difficulty back at Easy.</summary>
+public abstract class GameTest
+{
+	protected GameTest()
+	{
+		Host.Output = null;
+		Host.Reset(7);
+		Scenes.Register();
+		DifficultyHandler.difficulty = "Easy";
+	}
+
+	protected static void Tap(float x, float y)
+	{
+		Host.Tap(x, y);
+		Host.RunFrame();
+		Host.RunFrame();
+	}
+
+	protected static GameObject Find(string name)
+	{
+		return Host.Objects.FirstOrDefault(go => go.name == name && go.active);
+	}
+
+	protected static bool Logged(string line)
+	{
+		return Host.Log.Contains(line);
+	}
+
+	protected static bool Drawn(string start)
+	{
+		return Host.Drawn.Any(d => d.StartsWith(start, StringComparison.Ordinal));
+	}
+}
