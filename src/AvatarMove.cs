@@ -129,9 +129,8 @@ public class AvatarMove : MonoBehaviour {
 		flyCorkInTimer = Time.time;
 		flyCorkInTimeSpent = 0;
 		
-		// This divides the field itself, so each fly-in shortens it again; with overallSpeed 2, 2s
-		// becomes 1s, then 0.5s.
-		timeToFlyIn /= controller.overallSpeed;
+		// This fly-in takes timeToFlyIn at the current speed; with overallSpeed 2, 2s becomes 1s.
+		float flyInTime = timeToFlyIn / controller.overallSpeed;
 		
 		startSpawnPos = controller.AvatarSpawnStart;
 		endSpawnPos = controller.AvatarSpawnEnd;
@@ -140,8 +139,8 @@ public class AvatarMove : MonoBehaviour {
 		startSpawnPos.z += 20;
 		endSpawnPos.z += 20;
 		
-		while ( flyCorkInTimer + timeToFlyIn > Time.time ) {
-			trans.position = Vector3.Lerp(startSpawnPos, endSpawnPos, flyCorkInTimeSpent / timeToFlyIn);
+		while ( flyCorkInTimer + flyInTime > Time.time ) {
+			trans.position = Vector3.Lerp(startSpawnPos, endSpawnPos, flyCorkInTimeSpent / flyInTime);
 			flyCorkInTimeSpent += Time.deltaTime;
 			
 			yield return 0;

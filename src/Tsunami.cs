@@ -25,7 +25,7 @@ public class Tsunami : MonoBehaviour {
 	}
 	
 	// if avatar escaped couroutine freeze
-	void OnTriggerStaty ( Collider col ) {
+	void OnTriggerStay ( Collider col ) {
 		if ( col.tag == "Avatar" && !controllerScript.AvatarIsInvulnerable ) {
 			controllerScript.CorkHitTsunami();
 		}

@@ -25,6 +25,33 @@ public abstract class GameTest
 		Host.RunFrame();
 	}
 
+	protected static GameControllerScript Controller
+	{
+		get { return GameObject.Find("GameController").GetComponent<GameControllerScript>(); }
+	}
+
+	/// <summary>The Level scene, run until the cork has flown in and its first blink is over.</summary>
+	protected static GameControllerScript PlayLevel()
+	{
+		Host.Start("Level");
+		Host.Tilt(-0.3f, 0);
+		Host.Run(2.2f);
+		return Controller;
+	}
+
+	/// <summary>Moves the object onto the cork, then runs one frame.</summary>
+	protected static void MeetCork(GameObject go)
+	{
+		Vector3 cork = Controller.currentAvatar.transform.position;
+		go.transform.position = new Vector3(cork.x, cork.y, go.transform.position.z);
+		Host.RunFrame();
+	}
+
+	protected static T Field<T>(object target, string name)
+	{
+		return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return Host.Objects.FirstOrDefault(go => go.name == name && go.active);
