@@ -24,6 +24,7 @@ public static class Scenes
 	static void DorsaVioLogo()
 	{
 		GameObject logo = Obj("DorsaVioLogo", null, 0.5f, 0.5f, 0);
+		logo.transform.localScale = Vector3.zero;
 		logo.AddComponent<GUITexture>().texture = Tex("DorsaVioLogo", 600, 341);
 		logo.AddComponent<DorsaVioLogo>();
 		logo.AddComponent<DorsaVioScale>();
