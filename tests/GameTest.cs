@@ -30,12 +30,15 @@ public abstract class GameTest
 		get { return GameObject.Find("GameController").GetComponent<GameControllerScript>(); }
 	}
 
-	/// <summary>The Level scene, run until the cork has flown in and its first blink is over.</summary>
+	/// <summary>The Level scene, run until the cork has flown in and its first blink is over;
+	/// the cork then hovers below the lanes of the fireballs and drops and above the lava, where
+	/// nothing random reaches it.</summary>
 	protected static GameControllerScript PlayLevel()
 	{
 		Host.Start("Level");
 		Host.Tilt(-0.3f, 0);
 		Host.Run(2.2f);
+		Controller.currentAvatar.transform.position = new Vector3(30, 4.5f, 0);
 		return Controller;
 	}
 

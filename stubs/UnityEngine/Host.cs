@@ -144,6 +144,26 @@ namespace UnityEngine
             time += Time.deltaTime;
             NextInput();
 
+            StartNew();
+            if (Time.timeScale > 0) PhysicsStep(Time.deltaTime);
+            Broadcast("Update", null);
+            StepRoutines();
+            Drawn.Clear();
+            StartNew();
+            Broadcast("OnGUI", null);
+            ProcessDestroys();
+            if (pendingLevel != null)
+            {
+                string level = pendingLevel;
+                pendingLevel = null;
+                Load(level, true);
+            }
+        }
+
+        /// <summary>Start for each live, active, enabled script that has not started, before its
+        /// first FixedUpdate, Update or OnGUI; scripts made or enabled meanwhile start too.</summary>
+        static void StartNew()
+        {
             bool started;
             do
             {
@@ -155,19 +175,6 @@ namespace UnityEngine
                         Send(mb, "Start", null);
                     }
             } while (started);
-
-            if (Time.timeScale > 0) PhysicsStep(Time.deltaTime);
-            Broadcast("Update", null);
-            StepRoutines();
-            Drawn.Clear();
-            Broadcast("OnGUI", null);
-            ProcessDestroys();
-            if (pendingLevel != null)
-            {
-                string level = pendingLevel;
-                pendingLevel = null;
-                Load(level, true);
-            }
         }
 
         static void NextInput()
