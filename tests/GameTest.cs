@@ -8,8 +8,10 @@ using Xunit;
 
 /// <summary>Each test starts from a reset engine with the example's scenes registered, the
 /// prefs in memory, Random seeded and the difficulty back at Easy.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
+	public void Dispose() { Assert.Empty(Host.Errors); }
+
 	protected GameTest()
 	{
 		Host.Output = null;
