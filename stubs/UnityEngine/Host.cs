@@ -125,7 +125,7 @@ namespace UnityEngine
         public static void ApplicationPause(bool paused)
         {
             appPaused = paused;
-            Broadcast("OnApplicationPause", paused);
+            Broadcast("OnApplicationPause", paused, false);
         }
 
         // ---- frames ----
@@ -211,8 +211,6 @@ namespace UnityEngine
             get { return objects.Where(go => !go.destroyed && !go.transform.root.gameObject.prefab).ToArray(); }
         }
 
-        internal static IEnumerable<GameObject> Live() { return Objects; }
-
         static IEnumerable<MonoBehaviour> Scripts()
         {
             return Objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
@@ -246,11 +244,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends a message to every live, active, enabled script that has started.</summary>
-        static void Broadcast(string message, object arg)
+        /// <summary>Sends a message to every live, active, enabled script; frame messages only to
+        /// those that have started.</summary>
+        static void Broadcast(string message, object arg, bool frame = true)
         {
             foreach (MonoBehaviour mb in Scripts())
-                if (mb.enableSent && mb.started && !mb.destroyed) Send(mb, message, arg);
+                if (mb.enableSent && (mb.started || !frame) && !mb.destroyed) Send(mb, message, arg);
         }
 
         static void Send(MonoBehaviour mb, string message, object arg) { Invoke(mb, message, arg, false); }
@@ -431,7 +430,7 @@ namespace UnityEngine
             finally { building = false; }
             foreach (GameObject go in Objects)
                 if (go.transform.parent == null) Refresh(go);
-            if (announce) Broadcast("OnLevelWasLoaded", index);
+            if (announce) Broadcast("OnLevelWasLoaded", index, false);
         }
 
         // ---- coroutines ----

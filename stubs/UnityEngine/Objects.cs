@@ -61,7 +61,7 @@ namespace UnityEngine
         /// <summary>The first live, active object holding a component of this type.</summary>
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject go in Host.Live())
+            foreach (GameObject go in Host.Objects)
                 if (go.active)
                     foreach (Component c in go.components)
                         if (type.IsInstanceOfType(c)) return c;
@@ -86,8 +86,6 @@ namespace UnityEngine
             components.Add(transform);
             Host.Register(this);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         /// <summary>Get: whether it and all its parents are active. Set: this object only.</summary>
         public bool active
@@ -120,14 +118,14 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Host.Live())
+            foreach (GameObject go in Host.Objects)
                 if (go.name == name && go.active) return go;
             return null;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            foreach (GameObject go in Host.Live())
+            foreach (GameObject go in Host.Objects)
                 if (go.tag == tag && go.active) return go;
             return null;
         }
@@ -270,15 +268,6 @@ namespace UnityEngine
             foreach (Transform child in children.ToArray())
                 foreach (Transform t in child.Subtree())
                     yield return t;
-        }
-
-        internal Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 s = parentTransform == null ? Vector3.one : parentTransform.lossyScale;
-                return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
-            }
         }
     }
 }
