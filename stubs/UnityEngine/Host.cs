@@ -81,6 +81,7 @@ namespace UnityEngine
             Platform = RuntimePlatform.Android;
             GUI.skin = null;
             Input.Clear();
+            Input.axes.Clear();
             Input.acceleration = new Vector3(0, 0, -1);
             PlayerPrefs.Open(null);
             Seed(seed);
