@@ -85,8 +85,9 @@ public static class Scenes
 		controller.tag = "GameController";
 		GameControllerScript gcs = controller.AddComponent<GameControllerScript>();
 		LevelGUI levelGUI = controller.AddComponent<LevelGUI>();
-		controller.AddComponent<LoadingGUI>().enabled = false;
-		controller.GetComponent<LoadingGUI>().guiSkin = new GUISkin { name = "LevelSkin" };
+		LoadingGUI loading = controller.AddComponent<LoadingGUI>();
+		loading.enabled = false;
+		loading.guiSkin = new GUISkin { name = "LevelSkin" };
 		Obj("AvatarSpawnPos1", controller.transform, -6, 15, 0);
 		Obj("AvatarSpawnPos2", controller.transform, 12, 15, 0);
 

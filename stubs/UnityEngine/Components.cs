@@ -140,7 +140,7 @@ namespace UnityEngine
     {
         public Material material = new Material();
 
-        internal override void AfterCopy() { material = new Material { name = material.name, color = material.color }; }
+        internal override void AfterCopy() { material = (Material)material.Copy(); }
     }
 
     public class TextMesh : Component
@@ -174,7 +174,7 @@ namespace UnityEngine
         public Material material = new Material();
         public Vector2 pixelOffset;
 
-        internal override void AfterCopy() { material = new Material { name = material.name, color = material.color }; }
+        internal override void AfterCopy() { material = (Material)material.Copy(); }
 
         /// <summary>The text's area in pixels from the bottom left.</summary>
         public Rect GetScreenRect()
