@@ -201,15 +201,17 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
-        static bool IsLive(GameObject go)
+        static bool InScene(GameObject go)
         {
-            return !go.destroyed && !go.transform.root.gameObject.prefab && objects.Contains(go);
+            return !go.destroyed && !go.transform.root.gameObject.prefab;
         }
+
+        static bool IsLive(GameObject go) { return InScene(go) && objects.Contains(go); }
 
         /// <summary>Live (not prefab, not destroyed) objects, in the order they were made.</summary>
         public static IEnumerable<GameObject> Objects
         {
-            get { return objects.Where(go => !go.destroyed && !go.transform.root.gameObject.prefab).ToArray(); }
+            get { return objects.Where(InScene).ToArray(); }
         }
 
         static IEnumerable<MonoBehaviour> Scripts()
