@@ -109,6 +109,11 @@ public class HazardTests : GameTest
 		// past the half second of invulnerability, still inside the wave
 		Host.Run(0.7f);
 		Assert.Equal(2, gcs.Heat);
+		// the run ends inside the wave
+		gcs.AddHeat(5, true);
+		Host.Run(0.04f);
+		Assert.True(gcs.isGameOver);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -29,10 +29,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A box of the given size around its object's position plus center.</summary>
+    /// <summary>A box of the given size around its object's position.</summary>
     public class Collider : Component
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
         public bool isTrigger;
         public bool enabled = true;
@@ -53,7 +52,7 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider other)
         {
-            Vector3 a = transform.position + center, b = other.transform.position + other.center;
+            Vector3 a = transform.position, b = other.transform.position;
             return Math.Abs(a.x - b.x) * 2 < size.x + other.size.x
                 && Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
                 && Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;

@@ -485,7 +485,8 @@ namespace UnityEngine
 
         /// <summary>FixedUpdate, then each non-kinematic rigidbody takes its forces and gravity
         /// and moves by its velocity, then overlapping box colliders send Enter, Stay and Exit,
-        /// as triggers when either is a trigger, else as collisions. Nothing is pushed apart.</summary>
+        /// as triggers when either is a trigger, else as collisions; a pair whose collider was
+        /// destroyed, deactivated or disabled is dropped with no Exit. Nothing is pushed apart.</summary>
         static void PhysicsStep(float dt)
         {
             Broadcast("FixedUpdate", null);
@@ -512,7 +513,7 @@ namespace UnityEngine
                     Contact(b, a, phase);
                 }
             foreach (KeyValuePair<long, Collider[]> old in contacts)
-                if (!now.ContainsKey(old.Key))
+                if (!now.ContainsKey(old.Key) && Touchable(old.Value[0]) && Touchable(old.Value[1]))
                 {
                     Contact(old.Value[0], old.Value[1], "Exit");
                     Contact(old.Value[1], old.Value[0], "Exit");
