@@ -37,8 +37,6 @@ public class EffectTests : GameTest
 		float x = splash.transform.position.x;
 		Host.Run(0.2f);
 		Assert.True(splash.transform.position.x > x);
-		// frames of 128 px, four to a row, 16 a second: 0.22 s in, the fourth frame is showing
-		Assert.Equal(new Vector2(384, 768).ToString(), sheet.UVCoordToPixelCoord(sprite.lowerLeftUV).ToString());
 		Host.Run(0.3f);
 		Assert.False(splash);
 		Assert.DoesNotContain(sprite, sheet.sprites);

@@ -103,17 +103,22 @@ public class LevelTests : GameTest
 	public void Pause_ButtonEscapeAndTheOsStopTimeUntilATap()
 	{
 		GameControllerScript gcs = PlayLevel();
+		gcs.SpawnWaterDrop();
+		Transform drop = gcs.waterDropPool.First(go => go.active).transform;
 		Tap(912, 588);
 		Assert.Equal(0, Time.timeScale);
 		Assert.NotNull(Find("PauseScreen(Clone)"));
 		int score = gcs.Score;
-		Vector3 drop = gcs.waterDropPool[0].transform.position;
+		float x = drop.position.x;
 		Host.Run(2);
 		Assert.Equal(score, gcs.Score);
-		Assert.Equal(drop, gcs.waterDropPool[0].transform.position);
+		Assert.Equal(x, drop.position.x);
 		Tap(100, 100);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(Find("PauseScreen(Clone)"));
+		Host.Run(0.6f);
+		Assert.True(drop.position.x > x);
+		Assert.True(gcs.Score > score);
 
 		Host.PressKey(KeyCode.Escape);
 		Host.RunFrame();

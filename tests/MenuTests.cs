@@ -84,6 +84,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void Difficulty_UnknownStringIsEasyAndHarderLevelsSpawnFasterWithMoreEvilVolcanoes()
 	{
+		DifficultyHandler.difficulty = "Medium";
 		DifficultyHandler.difficulty = "Impossible";
 		Assert.Equal("Easy", DifficultyHandler.difficulty);
 
