@@ -67,6 +67,7 @@ public class SoundController : MonoBehaviour {
 			yield return null;
 		}
 
+		musicSource.volume = startVolume;
 		musicSource.clip = ac;
 		musicSource.Play();
 

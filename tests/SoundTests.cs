@@ -65,7 +65,7 @@ public class SoundTests : GameTest
 		Assert.InRange(sound.musicSource.volume, 0.2f, 0.6f);
 		Host.Run(0.3f);
 		Assert.Same(next, sound.musicSource.clip);
-		Assert.True(Logged("sound: play next (volume 0)"));
+		Assert.True(Logged("sound: play next (volume 1)"));
 	}
 
 	[Fact]
