@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	const string Usage = "commands: wait S | tap X Y | tilt X Y | key escape | pause | resume | show | quit";
+	const string Usage = "commands: wait S | tap X Y | press X Y | release | tilt X Y | key escape | pause | resume | show | quit";
 
 	public static int Main(string[] args)
 	{
@@ -42,6 +42,14 @@ public static class Program
 				// the frame with the button down, then the frame with it up
 				Host.Tap(a, b);
 				Host.RunFrame();
+				Host.RunFrame();
+				return true;
+			case "press" when two:
+				Host.Press(a, b);
+				Host.RunFrame();
+				return true;
+			case "release" when word.Length == 1:
+				Host.Release();
 				Host.RunFrame();
 				return true;
 			case "tilt" when two:

@@ -234,12 +234,12 @@ namespace UnityEngine
             Draw("label", "\"" + text + "\"", position, style);
         }
 
-        /// <summary>True when this frame's tap falls inside the button.</summary>
+        /// <summary>True in the frame that a tap or press inside the button comes up.</summary>
         public static bool Button(Rect position, string text, GUIStyle style)
         {
             Draw("button", "\"" + text + "\"", position, style);
             Vector3 tap = Input.mousePosition;
-            return Input.GetMouseButtonDown(0) && position.Contains(new Vector2(tap.x, Screen.height - tap.y));
+            return Input.GetMouseButtonUp(0) && position.Contains(new Vector2(tap.x, Screen.height - tap.y));
         }
 
         public static void DrawTexture(Rect position, Texture2D image, ScaleMode scaleMode)

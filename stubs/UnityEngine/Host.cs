@@ -36,7 +36,7 @@ namespace UnityEngine
         static Dictionary<long, Collider[]> contacts = new Dictionary<long, Collider[]>();
         static readonly Queue<Vector2> taps = new Queue<Vector2>();
         static readonly HashSet<KeyCode> keysNextFrame = new HashSet<KeyCode>();
-        static bool building, tapDown, appPaused;
+        static bool building, tapDown, holding, appPaused;
         internal static string pendingLevel;
         internal static int loadedLevel, frame;
         internal static double time, levelLoadTime;
@@ -70,7 +70,7 @@ namespace UnityEngine
             Log.Clear();
             Errors.Clear();
             Drawn.Clear();
-            building = tapDown = appPaused = QuitRequested = false;
+            building = tapDown = holding = appPaused = QuitRequested = false;
             pendingLevel = SceneName = null;
             loadedLevel = frame = 0;
             time = levelLoadTime = 0;
@@ -114,6 +114,16 @@ namespace UnityEngine
         /// <summary>A tap at pixel (x, y), y from the bottom: the next frame has button 0 down
         /// and one Began touch there, the frame after has button 0 up.</summary>
         public static void Tap(float x, float y) { taps.Enqueue(new Vector2(x, y)); }
+
+        /// <summary>A tap whose button 0 stays held, with one Stationary touch there, every frame
+        /// after its first until Release; the frame after Release has button 0 up.</summary>
+        public static void Press(float x, float y)
+        {
+            Tap(x, y);
+            holding = true;
+        }
+
+        public static void Release() { holding = false; }
 
         public static void PressKey(KeyCode key) { keysNextFrame.Add(key); }
 
@@ -183,7 +193,12 @@ namespace UnityEngine
             Input.Clear();
             foreach (KeyCode key in keysNextFrame) Input.keys.Add(key);
             keysNextFrame.Clear();
-            if (tapDown)
+            if (tapDown && holding)
+            {
+                Input.held = true;
+                Input.touches = new[] { new Touch { position = Input.mousePosition, phase = TouchPhase.Stationary } };
+            }
+            else if (tapDown)
             {
                 tapDown = false;
                 Input.up = true;
@@ -191,7 +206,7 @@ namespace UnityEngine
             else if (taps.Count > 0)
             {
                 Vector2 p = taps.Dequeue();
-                tapDown = Input.down = true;
+                tapDown = Input.down = Input.held = true;
                 Input.mousePosition = p;
                 Input.touches = new[] { new Touch { position = p, phase = TouchPhase.Began } };
             }

@@ -31,7 +31,7 @@ namespace UnityEngine
     /// <summary>What the host fed for this frame.</summary>
     public static class Input
     {
-        internal static bool down, up;
+        internal static bool down, up, held;
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
@@ -41,6 +41,7 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
+        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
@@ -53,7 +54,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            down = up = false;
+            down = up = held = false;
             keys.Clear();
             touches = new Touch[0];
         }
