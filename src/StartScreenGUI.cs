@@ -104,6 +104,8 @@ public class StartScreenGUI : MonoBehaviour {
 		// Taps in the first 0.1 s after the scene loads are ignored.
 		if(Time.timeSinceLevelLoad < 0.1f) yield break;
 
+		// The difficulty button fires when the press comes up, so the wait starts from there.
+		while(Input.GetMouseButton(0)) yield return null;
 		yield return new WaitForSeconds(0.2f);
 		// A difficulty press sets buttonTimer to 0.5. If that happens before the 0.2 s wait ends,
 		// this load is skipped.

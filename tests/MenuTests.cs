@@ -59,7 +59,7 @@ public class MenuTests : GameTest
 	{
 		Host.Start("StartScreen");
 		Host.Run(0.5f);
-		foreach (string next in new[] { "Medium", "Hard", "Easy", "Medium" })
+		foreach (string next in new[] { "Medium", "Hard", "Easy" })
 		{
 			// the 960 layout's button, 170 px below the middle: y 490..530 from the top
 			Tap(660, 640 - 510);
@@ -67,6 +67,13 @@ public class MenuTests : GameTest
 			Assert.Equal(next, PlayerPrefs.GetString("VkillerDifficulty", ""));
 			Assert.Equal("StartScreen", Host.SceneName);
 		}
+		// a press held past the load's 0.2 s wait changes the difficulty alone, when it comes up
+		Host.Press(660, 640 - 510);
+		Host.Run(0.5f);
+		Host.Release();
+		Host.Run(0.6f);
+		Assert.Equal("Medium", PlayerPrefs.GetString("VkillerDifficulty", ""));
+		Assert.Equal("StartScreen", Host.SceneName);
 
 		Host.Start("Menu");
 		Host.RunFrame();
