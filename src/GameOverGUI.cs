@@ -29,9 +29,9 @@ public class GameOverGUI : MonoBehaviour {
 	}
 	
 	void Update() {
-		// Fires from the first frame, so a touch still held from the previous scene restarts the
-		// game immediately.
-		if (Input.GetMouseButtonDown(0) || Input.touchCount > 0) {
+		// Fires from the first frame, but only for a touch that begins here, so a touch still held
+		// from the previous scene does not restart the game.
+		if (Input.GetMouseButtonDown(0) || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) {
 			isLoadingLevel = true;
 			Application.LoadLevel("Level");			
 		}

@@ -83,8 +83,8 @@ public class StartScreenGUI : MonoBehaviour {
             difButton = false;
 		}
 		
-		// Any tap starts a delayed load, including a tap on the difficulty button. Off iPhone, a
-		// held touch starts a new coroutine every frame.
+		// Any tap starts a delayed load, including a tap on the difficulty button. A touch still
+		// held from the scene before, such as the one that closed the ad, starts none.
 		if (Input.GetMouseButtonDown (0) || Input.touchCount > 0)
 		{
 			if(Application.platform == RuntimePlatform.IPhonePlayer){
@@ -94,7 +94,7 @@ public class StartScreenGUI : MonoBehaviour {
 						StartCoroutine(DelayLoadLevel());
 					}
 				}
-			}else{
+			}else if(Input.GetMouseButtonDown(0)){
 				StartCoroutine(DelayLoadLevel());
 			}
 		}
