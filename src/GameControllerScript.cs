@@ -288,6 +288,7 @@ public class GameControllerScript : MonoBehaviour {
 		Time.timeScale = 1;
 		// The count is static, so it would otherwise carry over from the previous run.
 		volcanoCount = 0;
+		highScore = SaveData.GetHighScore();
 		
 		moveList = new List<ObjectMover>();
 		
@@ -822,6 +823,7 @@ public class GameControllerScript : MonoBehaviour {
 		
 		if (score > SaveData.GetHighScore()) {
 			SaveData.SetHighScore(score);
+			highScore = score;
 		}
 		gameOverTextGO.transform.position = new Vector3(22.5f, 18, 5);
 		gameOverTextGO.active = true;
