@@ -7,7 +7,7 @@ using UnityEngine;
 public class AvatarCollisionHandler : MonoBehaviour {
 	
 	bool touchesLeftBoundary;
-	bool touchesOtherStuff;
+	int touchesOtherStuff;
 	
 	GameControllerScript controllerScript;
 	
@@ -25,27 +25,26 @@ public class AvatarCollisionHandler : MonoBehaviour {
 			touchesLeftBoundary = true;
 		}
 		else if ( collision.gameObject.tag != "Water" ) {
-			touchesOtherStuff = true;
+			touchesOtherStuff++;
 		}
 		
 		checkForTrapping();
 	}
 	
 	/// <summary>
-	/// A single flag per side means exiting one of two overlapping non-boundary colliders clears
-	/// the flag while the other still touches.
+	/// Other colliders are counted, so leaving one of two still leaves the cork touching the other.
 	/// </summary>
 	void OnCollisionExit( Collision collision ) {
 		if ( collision.gameObject.tag == "LeftBoundary" ) {
 			touchesLeftBoundary = false;
 		}
 		else if ( collision.gameObject.tag != "Water" ) {
-			touchesOtherStuff = false;
+			touchesOtherStuff--;
 		}
 	}
 	
 	void checkForTrapping() {
-		if ( touchesLeftBoundary && touchesOtherStuff ) {
+		if ( touchesLeftBoundary && touchesOtherStuff > 0 ) {
 			controllerScript.NewAvatar();
 		}
 	}
