@@ -80,15 +80,15 @@ public class CustomSprite : MonoBehaviour
 	{
 		// Centered on the transform, ignoring rotation and scale; size (2, 1) at the origin spans
 		// (-1, -0.5) to (1, 0.5).
-		Vector3 vector = new Vector3(base.transform.position.x - this.sizeInGameUnits.x / 2f, base.transform.position.y - this.sizeInGameUnits.y / 2f, base.transform.position.z);
-		Vector3 vector2 = new Vector3(this.sizeInGameUnits.x, 0f, 0f) + vector;
-		Vector3 vector3 = new Vector3(0f, this.sizeInGameUnits.y, 0f) + vector;
-		Vector3 vector4 = new Vector3(0f, this.sizeInGameUnits.y, 0f) + vector2;
+		Vector3 lowerLeft = new Vector3(base.transform.position.x - this.sizeInGameUnits.x / 2f, base.transform.position.y - this.sizeInGameUnits.y / 2f, base.transform.position.z);
+		Vector3 lowerRight = new Vector3(this.sizeInGameUnits.x, 0f, 0f) + lowerLeft;
+		Vector3 upperLeft = new Vector3(0f, this.sizeInGameUnits.y, 0f) + lowerLeft;
+		Vector3 upperRight = new Vector3(0f, this.sizeInGameUnits.y, 0f) + lowerRight;
 		Gizmos.color = Color.cyan;
-		Gizmos.DrawLine(vector4, vector3);
-		Gizmos.DrawLine(vector3, vector);
-		Gizmos.DrawLine(vector, vector2);
-		Gizmos.DrawLine(vector2, vector4);
+		Gizmos.DrawLine(upperRight, upperLeft);
+		Gizmos.DrawLine(upperLeft, lowerLeft);
+		Gizmos.DrawLine(lowerLeft, lowerRight);
+		Gizmos.DrawLine(lowerRight, upperRight);
 	}
 
 	public void UpdateSize()
