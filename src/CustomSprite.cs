@@ -17,11 +17,11 @@ public class CustomSprite : MonoBehaviour
 		this.manager = GameObject.FindGameObjectWithTag(this.nameOfManager).GetComponent<LinkedSpriteManager>();
 		if (this.usePixelCoordinates)
 		{
-			this.sprite = this.manager.AddSprite(base.gameObject, this.sizeInGameUnits.x, this.sizeInGameUnits.y, this.manager.PixelCoordToUVCoord(this.lowerLeftUVCoords), this.manager.PixelSpaceToUVSpace(this.uvDimensions), false);
+			this.sprite = this.manager.AddSprite(gameObject, this.sizeInGameUnits.x, this.sizeInGameUnits.y, this.manager.PixelCoordToUVCoord(this.lowerLeftUVCoords), this.manager.PixelSpaceToUVSpace(this.uvDimensions), false);
 		}
 		else
 		{
-			this.sprite = this.manager.AddSprite(base.gameObject, this.sizeInGameUnits.x, this.sizeInGameUnits.y, this.lowerLeftUVCoords, this.uvDimensions, false);
+			this.sprite = this.manager.AddSprite(gameObject, this.sizeInGameUnits.x, this.sizeInGameUnits.y, this.lowerLeftUVCoords, this.uvDimensions, false);
 		}
 		this.sprite.SetDrawLayer(this.layer);
 		if (this.hasAnimation)
@@ -54,7 +54,7 @@ public class CustomSprite : MonoBehaviour
 	{
 		// Cancels a hide still pending from an earlier one-shot so it cannot cut this playback
 		// short; stopping by name matches the string-started coroutine.
-		base.StopCoroutine("DelayedHideSprite");
+		StopCoroutine("DelayedHideSprite");
 		this.ShowSprite();
 		// Requires hasAnimation, since spriteAnimation is only built then. The zero stays on the
 		// animation for later plays.
@@ -65,7 +65,7 @@ public class CustomSprite : MonoBehaviour
 		{
 			// Float casts keep the delay fractional: 12 frames at 30 fps hide after 0.4 seconds,
 			// where integer division would give 0.
-			base.StartCoroutine("DelayedHideSprite", (float)this.numOfFrames / (float)this.framerate);
+			StartCoroutine("DelayedHideSprite", (float)this.numOfFrames / (float)this.framerate);
 		}
 	}
 
@@ -73,14 +73,13 @@ public class CustomSprite : MonoBehaviour
 	{
 		yield return new WaitForSeconds(lifeTime);
 		this.HideSprite();
-		yield break;
 	}
 
 	private void OnDrawGizmosSelected()
 	{
 		// Centered on the transform, ignoring rotation and scale; size (2, 1) at the origin spans
 		// (-1, -0.5) to (1, 0.5).
-		Vector3 lowerLeft = new Vector3(base.transform.position.x - this.sizeInGameUnits.x / 2f, base.transform.position.y - this.sizeInGameUnits.y / 2f, base.transform.position.z);
+		Vector3 lowerLeft = new Vector3(transform.position.x - this.sizeInGameUnits.x / 2f, transform.position.y - this.sizeInGameUnits.y / 2f, transform.position.z);
 		Vector3 lowerRight = new Vector3(this.sizeInGameUnits.x, 0f, 0f) + lowerLeft;
 		Vector3 upperLeft = new Vector3(0f, this.sizeInGameUnits.y, 0f) + lowerLeft;
 		Vector3 upperRight = new Vector3(0f, this.sizeInGameUnits.y, 0f) + lowerRight;
