@@ -292,7 +292,7 @@ public class GameControllerScript : MonoBehaviour {
 		
 		moveList = new List<ObjectMover>();
 		
-		levelGUI = GetComponent<LevelGUI>() as LevelGUI;
+		levelGUI = GetComponent<LevelGUI>();
 		// The spawn points are read before NewAvatar, which instantiates the avatar at
 		// avatarSpawnStart.
 		avatarSpawnStart = transform.Find("AvatarSpawnPos1").position;
@@ -434,7 +434,7 @@ public class GameControllerScript : MonoBehaviour {
 	/// </summary>
 	public void VolcanoPlugged(Transform dummySeeksThis) {
 
-		AvatarDummyChimneyPlacer adcpScript = (AvatarDummyChimneyPlacer)dummyCorkGO.GetComponent<AvatarDummyChimneyPlacer>();
+		AvatarDummyChimneyPlacer adcpScript = dummyCorkGO.GetComponent<AvatarDummyChimneyPlacer>();
 		
 		adcpScript.endTransform = dummySeeksThis;
 		
@@ -487,7 +487,7 @@ public class GameControllerScript : MonoBehaviour {
 	private bool FindCurrentAvatar() {
 		if (GameObject.Find("Avatar(Clone)")) {
 			GameObject currentAvatar = GameObject.Find("Avatar(Clone)");
-			currentAvatarMoveScript = (AvatarMove)currentAvatar.GetComponent<AvatarMove>();
+			currentAvatarMoveScript = currentAvatar.GetComponent<AvatarMove>();
 
 			currentCork = currentAvatarMoveScript.corkSprite;
 			currentPropella = currentAvatarMoveScript.propellaSprite;
