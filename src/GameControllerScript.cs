@@ -213,7 +213,7 @@ public class GameControllerScript : MonoBehaviour {
 		NewFloatingText("HEAT", Color.red, (currentAvatar.transform.position + Vector3.forward * 50));
 		this.currentHeat += amount;
 		heatFireEffect.OneShotAnimation(true);
-		if (currentHeat >= 5) {
+		if (currentHeat >= maxHeat) {
 			RemoveLife(1);
 			this.currentHeat = 0;
 		} else if (triggerInvulnerable) {
@@ -226,7 +226,7 @@ public class GameControllerScript : MonoBehaviour {
 		NewFloatingText("COOL", Color.blue, (currentAvatar.transform.position + Vector3.forward * 50));
 		heatWaterEffect.OneShotAnimation(true);
 		// Drops are clamped at 0, so heat never goes negative through this path.
-		this.currentHeat = Mathf.Clamp(currentHeat - amount, 0, 5);
+		this.currentHeat = Mathf.Clamp(currentHeat - amount, minHeat, maxHeat);
 		UpdateDisplayedHeat();
 	}
 	
