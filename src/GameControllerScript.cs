@@ -282,8 +282,8 @@ public class GameControllerScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start (){
-		// -1 keeps the screen awake during play.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen awake during play.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// Resets the time scale in case the scene was loaded while paused, when timeScale was 0.
 		Time.timeScale = 1;
 		// The count is static, so it would otherwise carry over from the previous run.
