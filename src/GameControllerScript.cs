@@ -729,8 +729,7 @@ public class GameControllerScript : MonoBehaviour {
 				
 		// The first tsunami can come no earlier than 20 seconds in. After that, TsunamiSpawner
 		// adds its own delay.
-		float tsunamiDelay = tsunamiSpawnRate;
-		yield return new WaitForSeconds(tsunamiDelay);
+		yield return new WaitForSeconds(tsunamiSpawnRate);
 		StartCoroutine(TsunamiSpawner());
 	}
 	

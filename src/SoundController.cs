@@ -38,8 +38,7 @@ public class SoundController : MonoBehaviour {
 
 	public void PlayOneShotFX(AudioClip ac){
 		// Pitch varies by up to 20% either way per effect and stays set until the next call.
-		float randomPitch = Random.Range(0.8f, 1.2f);
-		fxSource.pitch = randomPitch;
+		fxSource.pitch = Random.Range(0.8f, 1.2f);
 
 		fxSource.clip = ac;
 		fxSource.Play();
